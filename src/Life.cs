@@ -62,6 +62,7 @@ public class Life : MonoBehaviour
 	public void Reset()
 	{
 		LifeTime = standardLifeTime;
+		Points = MaxPoints;
 		dying = false;
 	}
 	
