@@ -60,7 +60,7 @@ public class Lexicon {
 	}
 	
 	public bool Included ( string word ) {
-	    return lexicalTree.CheckWord(word.ToLower());
+	    return lexicalTree.CheckWord(Utilities.Alphabetize(word.ToLower()));
 	}
 	
 	public string FindLongestWordWithCharacters( string characters )

@@ -238,7 +238,7 @@ public class Steer : MonoBehaviour {
 				this.SmoothedStrength2 = 0;
 				letter.SteerAngle = this.WallAvoidanceAngle * SmoothedStrength1 * SmoothedStrength1;
 				letter.Acceleration += this.WallAvoidanceDeceleration * SmoothedStrength1;
-			} else { //whisker 2
+			} else if (this.SmoothedStrength2 > 0) { //whisker 2
 				this.SmoothedStrength1 = 0;
 				letter.SteerAngle = -this.WallAvoidanceAngle * SmoothedStrength2 * SmoothedStrength2;
 				letter.Acceleration += this.WallAvoidanceDeceleration * SmoothedStrength2;

@@ -200,6 +200,8 @@ public class Word : MonoBehaviour {
 	/// one-letter Word, and this Word ends up empty.
 	/// </summary>
 	private void MakeWordFromString(string word) {
+		// CreateWord counts every letter again, so subtracting first keeps the count unchanged.
+		Letter.LivingLetters -= letters.Count;
 		var letterlist = new List<Letter>();
 		if (word.Length > 0) {
 			bool first = true;
