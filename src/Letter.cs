@@ -109,6 +109,9 @@ public class Letter : GameItem, ILiving
 		var go = lbj.gameObject;
 		lbj.life = go.GetComponent<Life>();
 		lbj.life.Reset();
+		lbj.collided = false;
+		lbj.collisionShowTime = 0.0f;
+		lbj.Word = null;
 		
 		lbj.transform.parent = letters.transform;
 		
@@ -229,7 +232,7 @@ public class Letter : GameItem, ILiving
 			{
 				// A merge is tried only between letters of different words when neither one is
 				// already in its collision display.
-				if ( !other.collided && Word != other.Word )
+				if ( !other.collided && Word != other.Word && Word != null && other.Word != null )
 				{
 					string characters1 = Word.Characters.ToLower();
 					string characters2 = other.Word.Characters.ToLower();

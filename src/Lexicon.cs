@@ -32,8 +32,8 @@ public class Lexicon {
 		
 		string thisWord = string.Empty;
 		
-		for ( int i = 0; i < wordList.Length; i++ ) {		
-			char chr = wordList[ i ];
+		for ( int i = 0; i <= wordList.Length; i++ ) {		
+			char chr = i < wordList.Length ? wordList[ i ] : '\n'; //a last word with no line break ends here
 			if  ( chr == '\n' ) {
 				if ( thisWord.Length > 0 ) {
 					AddWord( thisWord.ToLower() );

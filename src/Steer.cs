@@ -142,9 +142,9 @@ public class Steer : MonoBehaviour {
 						Vector2 enemyVec = item.gameObject.transform.position - this.letter.gameObject.transform.position;
 						float distanceSq = enemyVec.sqrMagnitude;
 						if (distanceSq < this.OtherAvoidDistSq) {
-							float angle = Vector2.Angle(this.letter.gameObject.transform.position, item.gameObject.transform.position);
+							float angle = Mathf.Atan2(-enemyVec.y, -enemyVec.x); //the orientation that heads at the item
 							angle *= Mathf.Rad2Deg;
-							float angleDiff = angle - this.letter.Orientation;
+							float angleDiff = Mathf.DeltaAngle(angle, this.letter.Orientation); //> 0: the item is clockwise of the heading
 							Debug.Log ("a1: " + angle + " angle: " + angleDiff + " l-orientation: " + this.letter.Orientation);
 							if (Mathf.Abs(angleDiff) < this.WhiskerAngle) {
 								this.isAvoidingOther = true;

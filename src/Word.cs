@@ -280,4 +280,9 @@ public class Word : MonoBehaviour {
 	void Update () {
 		UpdateMesh();
 	}
+	// The word's own mesh and material go with it.
+	void OnDestroy () {
+		Destroy(mesh);
+		Destroy(meshRenderer.sharedMaterial);
+	}
 }

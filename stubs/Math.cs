@@ -129,6 +129,12 @@ namespace UnityEngine {
 		public static float Sign(float f) { return f >= 0 ? 1 : -1; }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
+		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
+		// target - current in degrees, brought into -180 to 180.
+		public static float DeltaAngle(float current, float target) {
+			float delta = (target - current) % 360;
+			return delta > 180 ? delta - 360 : delta < -180 ? delta + 360 : delta;
+		}
 	}
 
 	// Seeded the same on every run, so that a run can be played again.

@@ -90,6 +90,9 @@ namespace UnityEngine {
 
 	public class Renderer : Component {
 		public Material material;
+		public Material sharedMaterial {
+			get { return material; }
+		}
 	}
 
 	public class MeshRenderer : Renderer {

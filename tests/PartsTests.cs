@@ -72,6 +72,23 @@ public class PartsTests {
 		Assert.Contains(letter, Game.All<Letter>());
 	}
 
+	// Heading down, it turns away from an item close ahead of it, and not from one behind it.
+	[Fact]
+	public void SteerTurnsALetterAwayFromAnItemAheadOfIt() {
+		Game.Start("");
+		Letter ahead = Game.Put('x', 480, 400);
+		Letter behind = Game.Put('y', 200, 400);
+		Game.Put('a', 478, 395);
+		Game.Put('b', 200, 405);
+		foreach (Letter letter in new[] { ahead, behind }) {
+			letter.gameObject.AddComponent<Steer>();
+			letter.Orientation = 90;
+		}
+		Game.Frames(2);
+		Assert.True(ahead.Orientation > 90);
+		Assert.Equal(90, behind.Orientation);
+	}
+
 	[Fact]
 	public void FollowSteersTowardsItsTargetUntilItIsClose() {
 		Game.Start("");
@@ -81,7 +98,7 @@ public class PartsTests {
 		follower.gameObject.AddComponent<Follow>().Target = target.transform;
 		Game.Frames(1);
 		Assert.Equal(90, follower.SteerAngle);
-		target.transform.position = follower.Position + new Vector3(0, -5, 0);
+		target.transform.position = follower.Position + new Vector3(0, -9, 0);
 		Game.Frames(1);
 		Assert.Equal(0, follower.SteerAngle);
 	}

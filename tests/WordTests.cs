@@ -84,6 +84,25 @@ public class WordTests {
 		Assert.Equal(10, Letter.LivingLetters);
 	}
 
+	// A letter with no word touching a word merges with nothing, and once killed and handed out
+	// again it merges at once.
+	[Fact]
+	public void ALetterWithNoWordMergesWithNothingAndMergesOnceItIsInAWord() {
+		Game.Start("");
+		List<Letter> cat = Game.MakeWord("cat", 300, 300);
+		Letter lone = Game.Put('s', 355, 300);
+		Game.Frames(1);
+		Assert.Equal("cat", cat[0].Word.Characters);
+		Assert.Null(lone.Word);
+
+		lone.Kill();
+		Letter s = Game.MakeWord("s", 355, 100)[0];
+		Game.MakeWord("cat", 300, 100);
+		Assert.Same(lone, s);
+		Game.Frames(1);
+		Assert.Equal("cats", s.Word.Characters);
+	}
+
 	// A letter in the middle of a word only shows the bullet's hit.
 	[Fact]
 	public void ABulletHitsTheEndsOfAWordButNotItsMiddle() {
