@@ -65,8 +65,8 @@ public class LetterRenderer : MonoBehaviour
 			float scale = 1;
 			
 			// A glyph quad is 28 by 26 units at scale 1.
-			int screenCharWidth = (int)((float)28 * scale);
-  			int screenCharHeight = (int) ((float)26 * scale);
+			int screenCharWidth = (int)(28 * scale);
+  			int screenCharHeight = (int) (26 * scale);
 			
 			verts[0 + i * 4] = new Vector3 (x + variance (), y + variance (), 0);
 			verts[1 + i * 4] = new Vector3 (x + screenCharWidth + variance (), y + variance (), 0);

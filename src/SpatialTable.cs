@@ -11,8 +11,8 @@ public class SpatialTable<SpatialObject> where SpatialObject : GameItem  {
 	private int HashWidth;
 	public void Setup(int scenewidth, int sceneheight, int cellsize) {
 		// Both divisions truncate, so a 790-wide scene with 50-unit cells gives 15 columns.
-		Cols = (int) scenewidth / (int) cellsize;
-		Rows = (int) sceneheight / (int) cellsize;
+		Cols = scenewidth / cellsize;
+		Rows = sceneheight / cellsize;
 		Buckets = new Dictionary<int, List<SpatialObject>>();
 		SceneWidth = scenewidth;
 		SceneHeight = sceneheight;

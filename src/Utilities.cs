@@ -13,7 +13,7 @@ public class Utilities {
 		return new string(a);
 	}
 	public static float RandomFloat(float max) {
-		return UnityEngine.Random.Range(0.0f, (float)max);
+		return UnityEngine.Random.Range(0.0f, max);
 	}
 	public static float RandomBinomial(float max=1.0f) {
 		// Difference of two uniform draws, so the result lies in [-max, max] and is most likely

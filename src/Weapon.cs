@@ -9,7 +9,7 @@ public class Weapon : MonoBehaviour {
 	}
 	public void Fire(Vector2 position, char character = '\0') {
 		Bullet bll = Bullet.CreateBullet(BulletPrefab, Type);
-		bll.transform.position = (Vector3)position;
+		bll.transform.position = position;
 		// '\0' means the bullet keeps its own character.
 		if (character != '\0')
 			bll.Character = character;

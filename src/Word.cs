@@ -58,7 +58,7 @@ public class Word : MonoBehaviour {
 	                                    GameObject letterPrefab, 
 	                                    Color color) {
 		 var letters = new List<Letter>();
-		 Vector3 pos = (Vector3)startPos;
+		 Vector3 pos = startPos;
 		 // characters must be non-empty.
 		 Letter prev_letter = Word.MakeOneLetter(characters[0], true, pos, null, letterPrefab, color);
 		 letters.Add(prev_letter);
@@ -123,22 +123,22 @@ public class Word : MonoBehaviour {
 				uv[1 + i * 4] = new Vector2(1, 0);
 				uv[2 + i * 4] = new Vector2(0, 1);
 				uv[3 + i * 4] = new Vector2(1, 1);
-				triangles[0 + i*(6*2)] = (Int32)(letterMesh.triangles[0])+i*4;
-				triangles[1 + i*(6*2)] = (Int32)(letterMesh.triangles[1])+i*4;
-				triangles[2 + i*(6*2)] = (Int32)(letterMesh.triangles[2])+i*4;
-				triangles[3 + i*(6*2)] = (Int32)(letterMesh.triangles[3])+i*4;
-				triangles[4 + i*(6*2)] = (Int32)(letterMesh.triangles[4])+i*4;
-				triangles[5 + i*(6*2)] = (Int32)(letterMesh.triangles[5])+i*4;
+				triangles[0 + i*(6*2)] = letterMesh.triangles[0]+i*4;
+				triangles[1 + i*(6*2)] = letterMesh.triangles[1]+i*4;
+				triangles[2 + i*(6*2)] = letterMesh.triangles[2]+i*4;
+				triangles[3 + i*(6*2)] = letterMesh.triangles[3]+i*4;
+				triangles[4 + i*(6*2)] = letterMesh.triangles[4]+i*4;
+				triangles[5 + i*(6*2)] = letterMesh.triangles[5]+i*4;
 				if (i > 0) {
 					// Joins this letter's vertices 0 and 2 to the previous letter's 1 and 3. For i
 					// = 2 that gives 8,10,5 and 5,10,7.
-					triangles[6 + i*(6*2)] = (Int32)(i*4);
-					triangles[7 + i*(6*2)] = (Int32)(i*4 + 2);
-					triangles[8 + i*(6*2)] = (Int32)((i-1)*4 + 1);
+					triangles[6 + i*(6*2)] = i*4;
+					triangles[7 + i*(6*2)] = i*4 + 2;
+					triangles[8 + i*(6*2)] = (i-1)*4 + 1;
 					// backfacing triangle
-					triangles[9 + i*(6*2)] = (Int32)((i-1)*4 + 1);
-					triangles[10 + i*(6*2)] = (Int32)(i*4 + 2);
-					triangles[11 + i*(6*2)] = (Int32)((i-1)*4 + 3);
+					triangles[9 + i*(6*2)] = (i-1)*4 + 1;
+					triangles[10 + i*(6*2)] = i*4 + 2;
+					triangles[11 + i*(6*2)] = (i-1)*4 + 3;
 				}
 			}
 			catch (Exception ) {
