@@ -83,15 +83,10 @@ public class LetterRenderer : MonoBehaviour
 			tris[4 + i * 6] = 3 + i * 4;
 			tris[5 + i * 6] = 1 + i * 4;
 			
-			float xN = charX;
-			float yN = charY;
-			float wN = charWidth;
-			float hN = charHeight;
-			
-			uvs[0 + i * 4] = new Vector2 (xN, yN);
-			uvs[1 + i * 4] = new Vector2 (xN + wN, yN);
-			uvs[2 + i * 4] = new Vector2 (xN, yN + hN);
-			uvs[3 + i * 4] = new Vector2 (xN + wN, yN + hN);
+			uvs[0 + i * 4] = new Vector2 (charX, charY);
+			uvs[1 + i * 4] = new Vector2 (charX + charWidth, charY);
+			uvs[2 + i * 4] = new Vector2 (charX, charY + charHeight);
+			uvs[3 + i * 4] = new Vector2 (charX + charWidth, charY + charHeight);
 			
 		}
 		

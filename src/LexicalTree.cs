@@ -18,9 +18,7 @@ public class LexicalTree {
 		}
 		else {
 			if (!tree.ContainsKey(word[0])) {
-
-				var newtree = new LexicalTree();
-				tree[word[0]] = newtree;
+				tree[word[0]] = new LexicalTree();
 			}
 			tree[word[0]].AddWord(word.Substring(1));
 		}

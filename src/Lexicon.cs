@@ -40,7 +40,7 @@ public class Lexicon {
 					wordCount += 1;
 				}
 				thisWord = string.Empty;
-			} else if ( chr != System.Convert.ToChar("\r") ){
+			} else if ( chr != '\r' ){
 				thisWord += chr;
 			}
 		}
