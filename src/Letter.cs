@@ -126,7 +126,7 @@ public class Letter : GameItem, ILiving
 		// Alpha is written straight to the field so that RefreshColor runs once, through the Color
 		// setter, with the final values.
 		lbj._alpha = 1.0f;
-		lbj.Color = new Color( 1.0f, 1.0f, 1.0f );
+		lbj.Color = Color.white;
 		lbj.RefreshColor();
 		
 		lbj.textMesh = go.GetComponent<tk2dTextMesh>();
@@ -303,7 +303,7 @@ public class Letter : GameItem, ILiving
 			// collide again.
 			if ( collisionShowTime < 0f )
 			{
-				Color = new Color( 1.0f, 1.0f, 1.0f );
+				Color = Color.white;
 				collided = false;
 			}
 		}

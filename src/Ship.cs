@@ -7,7 +7,7 @@ using UnityEngine;
 public class Ship : GameItem {
 	public bool shield = false;
 	public float shieldDuration = 0;
-	public float ControlSpeed = 200; //in world units/sec
+	public float ControlSpeed = defaultControlSpeed; //in world units/sec
 
 	/// <summary>
 	/// Static so the HUD can read it without a ship reference; Start resets it to 3 for each new
