@@ -27,16 +27,16 @@ public class Bullet : GameItem {
 			factory = new GameItemFactory<Bullet>(bulletPrefab);
 		}
 		
-		Bullet bll = factory.Make();
-		bll.textMesh = bll.gameObject.GetComponent<tk2dTextMesh>();
-		bll.textMesh.Commit();
-		bll.hitPoints = (type == WeaponType.Light) ? lightHitPoints : heavyHitPoints;
-		bll.Orientation = 270; //moves along minus its orientation: straight up
-		bll.FaceRotation = 90; //keeps its character upright
-		bll.MaxSpeed = speed;
-		bll.Speed = speed;
-		CollisionDetector.GetShared().Add(bll);
-		return bll;
+		Bullet bullet = factory.Make();
+		bullet.textMesh = bullet.gameObject.GetComponent<tk2dTextMesh>();
+		bullet.textMesh.Commit();
+		bullet.hitPoints = (type == WeaponType.Light) ? lightHitPoints : heavyHitPoints;
+		bullet.Orientation = 270; //moves along minus its orientation: straight up
+		bullet.FaceRotation = 90; //keeps its character upright
+		bullet.MaxSpeed = speed;
+		bullet.Speed = speed;
+		CollisionDetector.GetShared().Add(bullet);
+		return bullet;
 	}
 	
 	//a letter in the middle of a word only shows the hit

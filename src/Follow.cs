@@ -33,21 +33,21 @@ public class Follow : Steer {
 		this.letter.SteerAngle = 0;
 		if (DistanceSq > this._minimalDistanceSq) {
 			
-			Vector3 position = this.PositionToFollow - letter.gameObject.transform.position; //where to go
+			Vector3 toTarget = this.PositionToFollow - letter.gameObject.transform.position; //where to go
 			Vector3 right = letter.gameObject.transform.right;
 			Vector3 up = letter.gameObject.transform.up;
 			
 			// An angle of exactly 180 means the target is directly opposite right, so no steering
 			// is applied.
-			float angle = Vector3.Angle(position, right); //get the angle between forward vector and position
-			float value = Vector3.Dot(position, up); //up is >0, down is <0
+			float angle = Vector3.Angle(toTarget, right); //get the angle between forward vector and position
+			float upDistance = Vector3.Dot(toTarget, up); //up is >0, down is <0
 			
-			Vector3 vector = Vector3.Project(position, letter.OrientationVector); //project distance on forward vector
+			Vector3 forwardPart = Vector3.Project(toTarget, letter.OrientationVector); //project distance on forward vector
 			// The acceleration equals the forward component of the distance, so the letter speeds
 			// up more the farther away the target is.
-			letter.Acceleration = vector.magnitude; //accelerate until distance equals 0
+			letter.Acceleration = forwardPart.magnitude; //accelerate until distance equals 0
 			
-			if (value < 0) {
+			if (upDistance < 0) {
 				letter.SteerAngle = this.MaxSteerAngle; //steer too left				
 			} else if (angle != 180) { //steer too right (don't do anything if the angle is 180°
 				letter.SteerAngle = -this.MaxSteerAngle;

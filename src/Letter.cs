@@ -105,37 +105,37 @@ public class Letter : GameItem, ILiving
 
 		// Each letter comes from the shared factory, so the fields below are reset here rather
 		// than relying on fresh construction; the life countdown restarts through Reset.
-		Letter lbj = factory.Make();
-		var go = lbj.gameObject;
-		lbj.life = go.GetComponent<Life>();
-		lbj.life.Reset();
-		lbj.collided = false;
-		lbj.collisionShowTime = 0.0f;
-		lbj.Word = null;
+		Letter letter = factory.Make();
+		var go = letter.gameObject;
+		letter.life = go.GetComponent<Life>();
+		letter.life.Reset();
+		letter.collided = false;
+		letter.collisionShowTime = 0.0f;
+		letter.Word = null;
 		
-		lbj.transform.parent = letters.transform;
+		letter.transform.parent = letters.transform;
 		
-		lbj.textMesh = go.GetComponent<tk2dTextMesh>();
+		letter.textMesh = go.GetComponent<tk2dTextMesh>();
 		
-		CollisionDetector.GetShared().Add( lbj );
+		CollisionDetector.GetShared().Add( letter );
 		
 		// Character is set only after textMesh is assigned, because its setter writes to and
 		// commits the mesh.
-		lbj.Character = ch;
+		letter.Character = ch;
 		
 		// Alpha is written straight to the field so that RefreshColor runs once, through the Color
 		// setter, with the final values.
-		lbj._alpha = 1.0f;
-		lbj.Color = Color.white;
-		lbj.RefreshColor();
+		letter._alpha = 1.0f;
+		letter.Color = Color.white;
+		letter.RefreshColor();
 		
-		lbj.textMesh = go.GetComponent<tk2dTextMesh>();
+		letter.textMesh = go.GetComponent<tk2dTextMesh>();
 		
-		lbj.MaxSpeed = 400;
+		letter.MaxSpeed = 400;
 		
 		NumberOfLetters += 1;
 		
-		return lbj;
+		return letter;
 	}
 
 	public static void RemoveAll()

@@ -8,11 +8,11 @@ public class Weapon : MonoBehaviour {
 		Type = (WeaponType)(((int)Type+1) % 2);
 	}
 	public void Fire(Vector2 position, char character = '\0') {
-		Bullet bll = Bullet.CreateBullet(BulletPrefab, Type);
-		bll.transform.position = position;
+		Bullet bullet = Bullet.CreateBullet(BulletPrefab, Type);
+		bullet.transform.position = position;
 		// '\0' means the bullet keeps its own character.
 		if (character != '\0')
-			bll.Character = character;
+			bullet.Character = character;
 	}
 	void Start () {
 	
